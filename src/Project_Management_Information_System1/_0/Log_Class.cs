@@ -16,6 +16,11 @@ namespace Project_Management_Information_System1._0
         }
         public Log_Class(string _UserName, DateTime LDT, Parts_enum _Part, Activity_enum _Actvt)
         {
+            UserName = _UserName;
+            LogDate = LDT.Year + @"\" + LDT.Month.ToString("d2") + @"\" + LDT.Day.ToString("d2");
+            LogTime = LDT.Hour.ToString("d2") + ":" + LDT.Minute.ToString("d2") + ":" + LDT.Second.ToString("d2");
+            Part = _Part;
+            Actvt = _Actvt;
         }
 
         public static void Log(string _UserName, DateTime LDT, Parts_enum _Part, Activity_enum _Actvt)

@@ -158,7 +158,7 @@ namespace Project_Management_Information_System1._0
             {
                 case Departments_Name.Gharargaah:
                     return "سازمان کارفرما";
-                case Departments_Name.IxmeVo:
+                case Departments_Name.Jaltano_Ghaem:
                     return "مدیریت شرکت پیمانکار";
                 case Departments_Name.Moasese_Zalritro:
                     return "مدیریت موسسه همکار";
