@@ -148,8 +148,8 @@ public class SqlServerStandIn
                     data = chunks.ToArray();
                 }
             }
-            else if ((maxLength = r.ReadUInt16()) != 0xFFFF)
-                data = r.ReadBytes(maxLength);
+            else if (r.ReadUInt16() is var length && length != 0xFFFF)
+                data = r.ReadBytes(length);
             values.Add((name, data == null ? DBNull.Value : encoding.GetString(data)));
         }
         return Run((string)values[0].Value, values.Skip(2).ToDictionary(v => v.Name, v => v.Value));
@@ -157,7 +157,7 @@ public class SqlServerStandIn
 
     void Execute(BinaryWriter w, Func<Outcome> run, bool rpc)
     {
-        byte done = rpc ? (byte)0xFF : (byte)0xFD; // DONEINPROC inside an RPC, else DONE
+        byte done = rpc ? (byte)0xFF : (byte)0xFD, last = rpc ? (byte)0xFE : (byte)0xFD; // DONEINPROC / DONEPROC inside an RPC, else DONE
         try
         {
             Outcome outcome;
@@ -170,14 +170,14 @@ public class SqlServerStandIn
                 w.Write((byte)0x79); // RETURNSTATUS
                 w.Write(0);
             }
-            Done(w, rpc ? (byte)0xFE : (byte)0xFD, 0, 0, 0);
+            Done(w, last, 0, 0, 0);
         }
         catch (Exception e)
         {
             Token(w, 0xAA, BitConverter.GetBytes(e is TsqlError t ? t.Number : 50000), new byte[] { 1, 16 },
                 BitConverter.GetBytes((ushort)e.Message.Length), Encoding.Unicode.GetBytes(e.Message),
                 BVarChar("SQL Server stand-in"), BVarChar(""), BitConverter.GetBytes(1));
-            Done(w, rpc ? (byte)0xFE : (byte)0xFD, 2, 0, 0); // ERROR
+            Done(w, last, 2, 0, 0); // ERROR
         }
     }
 
