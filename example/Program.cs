@@ -9,8 +9,7 @@ if (args.Length != 2)
     Console.Error.WriteLine("usage: dotnet run --project example -- USER_NAME PASSWORD");
     return 2;
 }
-DB_BaseClass.ConnectionStringStr = Environment.GetEnvironmentVariable("PMIS_CONNECTION")
-    ?? "Server=127.0.0.1,1433; DataBase= PMIS; User Id = PMISUser; Password= example;";
+DB_BaseClass.ConnectionStringStr ??= "Server=127.0.0.1,1433; DataBase= PMIS; User Id = PMISUser; Password= example;";
 
 var user = Users_Class.LoadUser(args[0], args[1]);
 if (user.User_Code == null)

@@ -6,12 +6,12 @@ using System.Data;
 public class DB_BaseClass
 {
 
-    public static string ConnectionStringStr = "Server= 203.0.113.10,2014; DataBase= PMIS; User Id = PMISUser; Password= <password>;";
+    public static string ConnectionStringStr = Environment.GetEnvironmentVariable("PMIS_CONNECTION");
 
     public int Insert(Table_Names TN, params string[] p)
     {
         string tableName = TN.ToString();
-        SqlConnection con = new SqlConnection(ConnectionStringStr);
+        using SqlConnection con = new SqlConnection(ConnectionStringStr);
         con.Open();
         string q = @"Execute dbo.sp_" + tableName + "_Insert @p0 ";
         for (int i = 1; i < p.Count(); i++)
@@ -32,7 +32,7 @@ public class DB_BaseClass
     public int Delete(Table_Names TN, string Code)
     {
         string tableName = TN.ToString();
-        SqlConnection con = new SqlConnection(ConnectionStringStr);
+        using SqlConnection con = new SqlConnection(ConnectionStringStr);
         con.Open();
         string q = @"Execute dbo.sp_" + tableName + "_Delete @Code";
         SqlCommand comm = new SqlCommand(q, con);
@@ -47,7 +47,7 @@ public class DB_BaseClass
     {
 
         string tableName = TN.ToString();
-        SqlConnection con = new SqlConnection(ConnectionStringStr);
+        using SqlConnection con = new SqlConnection(ConnectionStringStr);
         con.Open();
         string q = @"Execute dbo.sp_" + tableName + "_AddUpdate @p0 ";
         for (int i = 1; i < p.Count(); i++)

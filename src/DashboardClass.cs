@@ -47,7 +47,7 @@ public class DashboardClass : DB_BaseClass
         DataSets DS, DS2;
 
         //Load HR data
-        System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(ConnectionStringStr);
+        using System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(ConnectionStringStr);
         con.Open();
         string SQLstr = @"SELECT TOP(1) T.Rasmi, T.Gharardaadi, T.Saati, T.Vazife FROM [dbo].[Human_Resource] T ORDER BY T.TDate DESC";
         System.Data.SqlClient.SqlDataAdapter SQLDA = new System.Data.SqlClient.SqlDataAdapter(SQLstr, con);
@@ -120,10 +120,11 @@ public class DashboardClass : DB_BaseClass
             }
             EQTotal = tempTotal.ToString();
 
-            string[] array = new string[5];
-            for (int i = 0;i<5;i++)
+            string[] array = new string[6];
+            for (int i = 0;i<6;i++)
             {
-                array[i] = (dt.Rows.Count>i? dt.Rows[i][1].ToString():"0");
+                System.Data.DataRow[] RWs = dt.Select("Eq_Types = " + i);
+                array[i] = (RWs.Length > 0 ? RWs[0][1].ToString() : "0");
             }
             DS = new DataSets();
             DS.ChartType = Chart_Type.pie;
@@ -136,6 +137,7 @@ public class DashboardClass : DB_BaseClass
             DS.Backgroundcolor.Add("#9B9BFF");
             DS.Backgroundcolor.Add("#FDB45C");
             DS.Backgroundcolor.Add("#9B9BFF");
+            DS.Backgroundcolor.Add("#FDB45C");
 
             DS.Hovercolor = new List<string>();
             DS.Hovercolor.Add("#FF5A5E");
@@ -143,6 +145,7 @@ public class DashboardClass : DB_BaseClass
             DS.Hovercolor.Add("#9B9BFF");
             DS.Hovercolor.Add("#5AD3D1");
             DS.Hovercolor.Add("#9B9BFF");
+            DS.Hovercolor.Add("#5AD3D1");
 
             DS.data = new List<decimal>();
             DS.data.Add(Convert.ToDecimal(array[0].ToString()));
@@ -150,6 +153,7 @@ public class DashboardClass : DB_BaseClass
             DS.data.Add(Convert.ToDecimal(array[2].ToString()));
             DS.data.Add(Convert.ToDecimal(array[3].ToString()));
             DS.data.Add(Convert.ToDecimal(array[4].ToString()));
+            DS.data.Add(Convert.ToDecimal(array[5].ToString()));
 
             labels = new List<string>();
             labels.Add("E1");
@@ -157,6 +161,7 @@ public class DashboardClass : DB_BaseClass
             labels.Add("E3");
             labels.Add("E4");
             labels.Add("E5");
+            labels.Add("E6");
             DSS = new List<DataSets>();
             DSS.Add(DS);
 
@@ -229,8 +234,8 @@ public class DashboardClass : DB_BaseClass
         {
             System.Data.DataRow RW = dt.Rows[0];
             InCome = Convert.ToDecimal(RW[0]).ToString("0,0");
-            OutCome = Convert.ToDecimal(RW[1]).ToString("0,0");
-            Profit = Convert.ToDecimal(RW[2]).ToString("0,0");
+            OutCome = Convert.ToDecimal(RW[1] == DBNull.Value ? 0 : RW[1]).ToString("0,0");
+            Profit = Convert.ToDecimal(RW[2] == DBNull.Value ? RW[0] : RW[2]).ToString("0,0");
         }
          
 

@@ -26,7 +26,7 @@ public class ClassTests
     {
         Assert.Equal("راه سازی", DashboardClass.GetEqType(DashboardClass.Eq_Types.Raahsazi));
         Assert.Equal("مدیریت/معاونت", Users_Class.GetAccLvlName(Access_Levels.Management));
-        Assert.Equal("", Users_Class.GetAccLvlName(Access_Levels.DailyReporter));
+        Assert.Equal("گزارشگر روزانه", Users_Class.GetAccLvlName(Access_Levels.DailyReporter));
         Assert.Equal("مدیریت شرکت پیمانکار", Users_Class.GetDepName(Departments_Name.Jaltano_Ghaem));
         Assert.Equal("مدیریت موسسه همکار", Users_Class.GetDepName(Departments_Name.Moasese_Zalritro));
     }

@@ -39,7 +39,7 @@ namespace Project_Management_Information_System1._0
         public static Users_Class LoadUser(string U_Code)
         {
 
-            SqlConnection con = new SqlConnection(DB_BaseClass.ConnectionStringStr);
+            using SqlConnection con = new SqlConnection(DB_BaseClass.ConnectionStringStr);
             con.Open();
 
             string Q = "SELECT TOP 1 T.* FROM [dbo].[Users] T WHERE T.User_Code = @U_Code";
@@ -87,7 +87,7 @@ namespace Project_Management_Information_System1._0
         public static Users_Class LoadUser(string U_Name, string U_Pass)
         {
 
-            SqlConnection con = new SqlConnection(DB_BaseClass.ConnectionStringStr);
+            using SqlConnection con = new SqlConnection(DB_BaseClass.ConnectionStringStr);
             con.Open();
 
             string Q = "SELECT T.*  FROM [dbo].[Users] T WHERE T.[User_Name] = @U_Name AND T.Pass = @U_Pass";
@@ -146,6 +146,8 @@ namespace Project_Management_Information_System1._0
                     return "کاربر";
                 case Access_Levels.Operator:
                     return "اپراتور";
+                case Access_Levels.DailyReporter:
+                    return "گزارشگر روزانه";
                 default:
                     break;
             }
