@@ -148,12 +148,12 @@ public class DashboardClass : DB_BaseClass
             DS.Hovercolor.Add("#5AD3D1");
 
             DS.data = new List<decimal>();
-            DS.data.Add(Convert.ToDecimal(array[0].ToString()));
-            DS.data.Add(Convert.ToDecimal(array[1].ToString()));
-            DS.data.Add(Convert.ToDecimal(array[2].ToString()));
-            DS.data.Add(Convert.ToDecimal(array[3].ToString()));
-            DS.data.Add(Convert.ToDecimal(array[4].ToString()));
-            DS.data.Add(Convert.ToDecimal(array[5].ToString()));
+            DS.data.Add(Convert.ToDecimal(array[0]));
+            DS.data.Add(Convert.ToDecimal(array[1]));
+            DS.data.Add(Convert.ToDecimal(array[2]));
+            DS.data.Add(Convert.ToDecimal(array[3]));
+            DS.data.Add(Convert.ToDecimal(array[4]));
+            DS.data.Add(Convert.ToDecimal(array[5]));
 
             labels = new List<string>();
             labels.Add("E1");

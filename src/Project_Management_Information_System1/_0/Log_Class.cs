@@ -38,11 +38,7 @@ namespace Project_Management_Information_System1._0
 
         public static string GetLogStr(Parts_enum _Part, Activity_enum _Actvt)
         {
-            string Str = "";
-            Str += "Part: " + _Part.ToString() + " - Activity: " + _Actvt.ToString(); 
-            
-            
-            return Str;
+            return "Part: " + _Part.ToString() + " - Activity: " + _Actvt.ToString();
         }
     }
 }
